@@ -335,9 +335,9 @@ namespace ITM
                 return 0;
             }
 
-            if (bytes >= 1E+12)
+            if (bytes >= 1E+9)
             {
-                bytes = bytes / 1E+12;
+                bytes = bytes / 1E+9;
                 bytes = System.Math.Round(bytes, 1);
                 speedBytes = "GB/s";
             }
@@ -369,9 +369,9 @@ namespace ITM
                 return 0;
             }
 
-            if (bytes >= 1E+12)
+            if (bytes >= 1E+9)
             {
-                bytes = bytes / 1E+12;
+                bytes = bytes / 1E+9;
                 bytes = System.Math.Round(bytes, 1);
                 speedBytes = "GB";
             }
