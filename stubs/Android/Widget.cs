@@ -2,7 +2,6 @@
 // members the app calls, and Tap(), a finger on the view.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.Content;
 using Android.Content.Res;
 
