@@ -56,11 +56,10 @@ namespace Android.App
             foreach (var element in Resources.Xml("Layout", layoutResID).DescendantsAndSelf().Where(element => Resources.IdName(element) != null))
             {
                 var type = typeof(View).Assembly.GetTypes().First(type => typeof(View).IsAssignableFrom(type) && type.Name == element.Name.LocalName.Split('.').Last());
-                var view = (View)Activator.CreateInstance(type);
+                var view = Views[Resources.IdName(element)] = (View)Activator.CreateInstance(type);
                 view.Id = Resources.Id(Resources.IdName(element));
                 if (view is Android.Widget.TextView textView)
                     textView.Text = (string)element.Attribute(Resources.AndroidXml + "text");
-                Views[Resources.IdName(element)] = view;
             }
         }
     }
