@@ -96,6 +96,13 @@ namespace ITM.Tests
             Assert.EndsWith("ms", MainActivity.tvDebugInfo.Text);
             Assert.Contains("dailyDown=5000000", Settings());
 
+            // An update that fails, here on a counter line cut short, is tracked and the next ones come as ever
+            File.WriteAllText(Path.Combine(folder, "dev"), "\n\n  eth0: 6000000\n");
+            Looper.MainLooper.Loop(() => false, 1500);
+            SetTraffic(6000000, 20000);
+            NextUpdate();
+            Assert.Equal("6MB", MainActivity.dailyDown.Text);
+
             Device.Back();
             Shown.ContentIntent.Send();
             Assert.IsType<MainActivity>(Device.Activity);
@@ -196,6 +203,13 @@ namespace ITM.Tests
             Run(() => Device.Broadcast(typeof(BootReceiver), Intent.ActionBootCompleted), () => Shown != null);
             NextUpdate();
 
+            Assert.Equal("D: 0B/s(2MB)  |  U: 0B/s(3KB)", Shown.Text);
+
+            // Android restarts the sticky service it stopped with no intent: the saved totals go on
+            NotificationService.isStarted = false;
+            Run(() => { }, () => Device.Services.Count == 0);
+            Run(() => Device.StartService(typeof(NotificationService), null), () => Shown != null);
+            NextUpdate();
             Assert.Equal("D: 0B/s(2MB)  |  U: 0B/s(3KB)", Shown.Text);
         }
 

@@ -38,10 +38,13 @@ namespace Android
             Activity = null;
         }
 
-        public static void StartService(Intent intent)
+        public static void StartService(Intent intent) => StartService(intent.Component, intent);
+
+        // Android restarts a sticky service that it killed with a null intent
+        public static void StartService(Type component, Intent intent)
         {
-            if (!Services.TryGetValue(intent.Component, out var service))
-                Services[intent.Component] = service = (Service)Activator.CreateInstance(intent.Component);
+            if (!Services.TryGetValue(component, out var service))
+                Services[component] = service = (Service)Activator.CreateInstance(component);
             service.OnStartCommand(intent, 0, ++startId);
         }
 

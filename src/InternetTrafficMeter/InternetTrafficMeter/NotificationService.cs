@@ -47,8 +47,8 @@ namespace ITM
             LoadAllSet();
 
             // For the accumulatedTraffic if it was on boot
-            accumulatedTrafficDown += intent.GetLongExtra("aDownBootup", 0);
-            accumulatedTrafficUp += intent.GetLongExtra("aUpBootup", 0);
+            accumulatedTrafficDown += intent?.GetLongExtra("aDownBootup", 0) ?? 0;
+            accumulatedTrafficUp += intent?.GetLongExtra("aUpBootup", 0) ?? 0;
 
             connectivityManager = (ConnectivityManager)Android.App.Application.Context.GetSystemService("connectivity");
             wifiManager = (WifiManager)Android.App.Application.Context.GetSystemService(WifiService);
@@ -144,6 +144,7 @@ namespace ITM
                     };
 
                     Microsoft.AppCenter.Crashes.Crashes.TrackError(e, properties);
+                    UpdateNotification();
                 }
                 
                             
