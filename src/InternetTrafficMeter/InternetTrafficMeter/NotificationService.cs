@@ -50,7 +50,7 @@ namespace ITM
             accumulatedTrafficDown += intent?.GetLongExtra("aDownBootup", 0) ?? 0;
             accumulatedTrafficUp += intent?.GetLongExtra("aUpBootup", 0) ?? 0;
 
-            connectivityManager = (ConnectivityManager)Android.App.Application.Context.GetSystemService("connectivity");
+            connectivityManager = (ConnectivityManager)Android.App.Application.Context.GetSystemService(ConnectivityService);
             wifiManager = (WifiManager)Android.App.Application.Context.GetSystemService(WifiService);
             notificationManager = (NotificationManager)Android.App.Application.Context.GetSystemService(NotificationService);
 
