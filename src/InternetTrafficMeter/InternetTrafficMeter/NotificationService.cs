@@ -422,11 +422,11 @@ namespace ITM
             paint.GetTextBounds(toStringDigit, 0, toStringDigit.Length, bounds);
             float textSize = (paint.TextSize * textWidth) / bounds.Width();
             paint.TextSize = textSize;
-            canvas.DrawText(toStringDigit, (float)(canvas.Width / 2), (float)(bitmapSize - 4 - 44), paint);
+            canvas.DrawText(toStringDigit, canvas.Width / 2, bitmapSize - 4 - 44, paint);
 
             /*Set text size for measure value below*/
             paint.TextSize = 42f;
-            canvas.DrawText(speedMeasureText, (float)(canvas.Width / 2), (float)(bitmapSize - 4), paint);
+            canvas.DrawText(speedMeasureText, canvas.Width / 2, bitmapSize - 4, paint);
             
             if ((int)Android.OS.Build.VERSION.SdkInt > 23)
             {
