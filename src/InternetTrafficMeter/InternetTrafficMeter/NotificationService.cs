@@ -256,7 +256,6 @@ namespace ITM
         }
         private void ConnectivityTypeUpdate(IEnumerable<ConnectionType> ct)
         {
-            var ActiveKT = connectivityManager.ActiveNetworkInfo;
             UpdateType = null;
             if (ct.Contains(typeMob))
             {
