@@ -213,7 +213,7 @@ namespace ITM
                         MainActivity.prevUp.Text = String.Format("{0}{1}", ConvertTrafficValuesTotal(accumulatedTrafficUp, out speedMeasureText), speedMeasureText);
                     }
 
-                    int DTday = nowTime.Day; ResetDayAndCollect(ref DTday);
+                    ResetDayAndCollect(nowTime.Day);
                 }
             }
             sw.Stop();
@@ -320,10 +320,10 @@ namespace ITM
             }
         }
 
-        private void ResetDayAndCollect(ref int DTday)
+        private void ResetDayAndCollect(int day)
         {
             accumulatedTrafficDown = 0; accumulatedTrafficUp = 0;
-            startedDate = DTday;
+            startedDate = day;
             System.GC.Collect();
         }
 
