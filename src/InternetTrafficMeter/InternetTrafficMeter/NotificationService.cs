@@ -24,7 +24,7 @@ namespace ITM
         private static long accumulatedTrafficUp = 0;
         const ConnectionType typeWifi = ConnectionType.WiFi, typeMob = ConnectionType.Cellular;
         float lastTrafficDown = -1, lastTrafficUp = -1;
-        ConnectivityManager connectivityManager; NotificationManager notificationManager; WifiManager wifiManager;
+        NotificationManager notificationManager; WifiManager wifiManager;
         Notification.Builder builder;
         long lastNetworkTrafficDown, lastNetworkTrafficUp;
         int startedDate;
@@ -50,7 +50,6 @@ namespace ITM
             accumulatedTrafficDown += intent?.GetLongExtra("aDownBootup", 0) ?? 0;
             accumulatedTrafficUp += intent?.GetLongExtra("aUpBootup", 0) ?? 0;
 
-            connectivityManager = (ConnectivityManager)Android.App.Application.Context.GetSystemService(ConnectivityService);
             wifiManager = (WifiManager)Android.App.Application.Context.GetSystemService(WifiService);
             notificationManager = (NotificationManager)Android.App.Application.Context.GetSystemService(NotificationService);
 
